@@ -806,16 +806,16 @@ namespace BuildProject
         }
 
         /// <summary>
-        /// Keys keep their prefixed XML names, such as "bab:Title". Properties the names table
-        /// marks as XML keep their inner markup, others keep plain text. A repeated element name
-        /// makes Add throw.
+        /// Keys are the local XML names without the prefix, such as "Title", as the accessors use
+        /// them. Properties the names table marks as XML keep their inner markup, others keep plain
+        /// text. A repeated element name makes Add throw.
         /// </summary>
         private void ReadGlossaryProperties(XmlNode node, SortedList<string, string> slGlossProperties)
         {
             XmlNodeList children = node.ChildNodes;
             foreach (XmlNode child in children)
             {
-                string strName = child.Name;
+                string strName = child.LocalName;
 
                 string strValue;
                 bool bRawXML = m_gpnXMLNames.IsXMLGlossaryProperty(strName);

@@ -27,5 +27,22 @@ namespace BuilderSharpServices
         public string m_sSubstringMatchLength = "SubstringMatchLen";
         public string m_sGlossaryManual = "GlossaryManual";
         public string m_sMinClientVersion = "MinClientVersion";
+
+        /// <summary>
+        /// True for the names that identify the glossary and its author.
+        /// </summary>
+        public bool IsGlossaryIdentificationPropertyName(string strName)
+        {
+            return strName == m_sTitle || strName == m_sDescription || strName == m_sAuthorName ||
+                   strName == m_sAuthorEmail || strName == m_sCopyright || strName == m_sVersionID;
+        }
+
+        /// <summary>
+        /// None of these properties holds XML markup, so each value is kept as plain text.
+        /// </summary>
+        public bool IsXMLGlossaryProperty(string strName)
+        {
+            return false;
+        }
     }
 }

@@ -6,7 +6,11 @@ namespace GlossaryGeneration
     public enum EFieldType
     {
         Text,
-        HTML
+        HTML,
+        eString = Text,
+        ESCAPED_MULTIPLE_VALUE = Text,
+        eURL = HTML,
+        UNESCAPED_MULTIPLE_VALUE = HTML
     };
 
     // callback for fields collection changes

@@ -11,7 +11,10 @@ namespace GlossaryGeneration
         /// PRD is one of the two modes a generator can be switched into.
         /// </summary>
         PRD,
-        Advanced
+        Advanced,
+        Builder = PRD,
+        appGenerate = PRD,
+        appSearch = Advanced
     }
 
     // interface for term generator 

@@ -11,7 +11,12 @@ namespace GlossaryGeneration
         /// </summary>
         EGPC_NoProperties,      // no properties types
         EGPC_CompleteProperties,// all properties types exists
-        EGPC_PartialProperties  // few properties types exists
+        EGPC_PartialProperties, // few properties types exists
+        NoGlossaryProperties = EGPC_NoProperties,
+        epiMismatch = EGPC_NoProperties,
+        SomeGlossaryProperties = EGPC_PartialProperties,
+        epiUpdate = EGPC_PartialProperties,
+        CompleteGlossaryProperties = EGPC_CompleteProperties
     }
 
     /// <summary>
