@@ -1,0 +1,86 @@
+using System.Collections.Generic;
+using System.IO;
+using Builder3.NewGlossarySource;
+using BuilderWizard;
+using GlossaryGeneration;
+using TextGlossaryFileReaderLib;
+using Xunit;
+
+namespace BuilderTests
+{
+    public class GlsSourceTests
+    {
+        private static List<string> ReadAllTerms(TextGlossaryFileReader reader)
+        {
+            List<string> terms = new List<string>();
+            reader.RestartTerms();
+            for (IGlossaryTerm term = reader.NextTerm; term != null; term = reader.NextTerm)
+            {
+                string alternates = "";
+                for (int i = 0; !string.IsNullOrEmpty(term.get_AlternateForm(i)); i++)
+                {
+                    alternates += "|" + term.get_AlternateForm(i);
+                }
+                terms.Add(term.title + alternates + " = " + term.definition);
+            }
+            Assert.Equal(100, reader.ProgressPercentage);
+            return terms;
+        }
+
+        private static readonly string[] ExpectedTerms =
+        {
+            "Apple|Malus|Pome = A sweet fruit.",
+            "Carrot = A root vegetable.<br>Orange and crunchy."
+        };
+
+        [Fact]
+        public void GlsFileGivesItsHeaderPropertiesAndTerms()
+        {
+            string folder = TestSupport.NewFolder();
+            TextGlossaryFileReader reader = TestSupport.GlsReader(TestSupport.WriteFile(folder, "fruits.gls", TestSupport.GlsWithHeader));
+            reader.OutputLog = new LogFake();
+
+            Assert.Equal("GLS (Valrolio glossary source file)", reader.SourceDisplayName);
+            Assert.IsType<PRDTextFileReaderEditor>(reader.ConfigEditor);
+            Assert.Equal(EGlossaryPropertiesIntegrity.SomeGlossaryProperties, reader.GlossaryPropertiesIntegrity);
+            Assert.Equal("Title", reader.GetGlossaryProperty(0).Name);
+            Assert.Equal("Fruit glossary", reader.GetGlossaryProperty(0).Value);
+            Assert.Equal("Jane Roe", reader.GetGlossaryProperty(1).Value);
+            Assert.Equal("Description", reader.GetGlossaryProperty(2).Name);
+            Assert.Null(reader.GetGlossaryProperty(3));
+            Assert.Equal(ExpectedTerms, ReadAllTerms(reader));
+            Assert.Null(reader.NextTerm);
+
+            string lfOnly = TestSupport.GlsWithHeader.Substring(TestSupport.GlsWithHeader.IndexOf("Apple")).Replace("\r\n", "\n");
+            TextGlossaryFileReader plain = TestSupport.GlsReader(TestSupport.WriteFile(folder, "plain.gls", lfOnly));
+            plain.OutputLog = new LogFake();
+            Assert.Equal(EGlossaryPropertiesIntegrity.NoGlossaryProperties, plain.GlossaryPropertiesIntegrity);
+            Assert.Null(plain.GetGlossaryProperty(0));
+            Assert.Equal(ExpectedTerms, ReadAllTerms(plain));
+        }
+
+        [Fact]
+        public void TitleWithoutDefinitionIsSkippedWithAWarning()
+        {
+            string folder = TestSupport.NewFolder();
+            string path = TestSupport.WriteFile(folder, "gap.gls", "Lonely\r\n\r\nApple|Malus|Pome\r\nA sweet fruit.\r\n\r\nOrphan");
+            string logPath = Path.Combine(folder, "gap.log");
+            TextGlossaryFileReader reader = TestSupport.GlsReader(path);
+            reader.OutputLog = new LogFileBuild(logPath);
+
+            Assert.Equal(new[] { ExpectedTerms[0] }, ReadAllTerms(reader));
+            string log = File.ReadAllText(logPath);
+            Assert.Contains("'Lonely'", log);
+            Assert.Contains("'Orphan'", log);
+        }
+
+        [Fact]
+        public void MissingGlsFileThrowsWhenTermsRestart()
+        {
+            TextGlossaryFileReader reader = new TextGlossaryFileReader();
+            reader.OperationMode = EOperationMode.Builder;
+            reader.SourceFileName = Path.Combine(TestSupport.NewFolder(), "missing.gls");
+            Assert.Throws<FileNotFoundException>(() => reader.RestartTerms());
+        }
+    }
+}
