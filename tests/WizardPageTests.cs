@@ -84,6 +84,27 @@ namespace BuilderTests
         }
 
         [Fact]
+        public void PreviewStaysAvailableWhileADialogOverTheWizardIsOpen()
+        {
+            MainDialog dialog = ShowWizard("");
+            try
+            {
+                dialog.openedProject.m_gtgDataGenerator = TestSupport.GlsReader(TestSupport.WriteFile(TestSupport.NewFolder(), "a.gls", TestSupport.GlsWithHeader));
+                bool available = false;
+                using (Form styling = new Form())
+                {
+                    styling.Shown += (sender, e) => { available = dialog.TryEnablePreview(); styling.Close(); };
+                    styling.ShowDialog(dialog);
+                }
+                Assert.True(available);
+            }
+            finally
+            {
+                TestSupport.CloseQuietly(dialog);
+            }
+        }
+
+        [Fact]
         public void GlossaryPropertiesPagePutsItsFieldsIntoTheProject()
         {
             MainDialog dialog = ShowWizard("");

@@ -130,6 +130,9 @@ namespace BuilderWizard
                     );
 
                 buttonPreview.Enabled = en;
+                // The computed state is returned, not read back from the button: under Mono a
+                // button reads as disabled while a modal dialog (Advanced Styling) is open.
+                return en;
             }
 
             // With no data generator, the button keeps its previous state, and that state is
