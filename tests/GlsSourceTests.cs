@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
 using Builder3.NewGlossarySource;
 using BuilderWizard;
 using GlossaryGeneration;
@@ -72,6 +74,24 @@ namespace BuilderTests
             string log = File.ReadAllText(logPath);
             Assert.Contains("'Lonely'", log);
             Assert.Contains("'Orphan'", log);
+        }
+
+        [Fact]
+        public void AdvancedModeEditorsExampleIsAGlsFileOfTwoTerms()
+        {
+            TextGlossaryFileReader reader = new TextGlossaryFileReader();
+            reader.OperationMode = EOperationMode.Advanced;
+            TextFileReaderEditor editor = Assert.IsType<TextFileReaderEditor>(reader.ConfigEditor);
+            string example = (string)typeof(TextFileReaderEditor).GetField("s_strExampleFileContent", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            string path = TestSupport.WriteFile(TestSupport.NewFolder(), "example.txt", example);
+
+            reader.SourceFile = path;
+            Assert.Equal(path, TestSupport.Find<TextBox>(editor, "tbSourceFile").Text);
+            reader.OutputLog = new LogFake();
+            List<string> terms = ReadAllTerms(reader);
+            Assert.Equal(2, terms.Count);
+            Assert.StartsWith("John Doe|John|Doe = John Doe - A sample term", terms[0]);
+            Assert.StartsWith("John Smith|John|Smith = John Smith - A sample term", terms[1]);
         }
 
         [Fact]
