@@ -156,10 +156,8 @@ namespace Builder3.CompressedGlossaryWriter
                         gzStream.Write(abTerm, 0, abTerm.Length);
                     }
 
-                    MemoryStream msCount = new MemoryStream();
-                    WriteInt(msCount, m_lTermRecords.Count);
                     WriteRecordStart(gzStream, s_bRecordEnd, 4);
-                    gzStream.Write(msCount.ToArray(), 0, 4);
+                    WriteInt(gzStream, m_lTermRecords.Count);
                 }
             }
 
