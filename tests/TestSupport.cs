@@ -61,33 +61,44 @@ namespace BuilderTests
         }
 
         /// <summary>
-        /// Runs the action, which opens a modal window; the first window titled with the prefix is
-        /// read and closed once the window loop is idle. Returns the text of its "textPreview"
-        /// boxes, one entry per window.
+        /// Runs the action, which opens modal windows; each open one is handed to answer from a
+        /// timer, until the action returns. Mono raises no Idle event in a loop of DoEvents.
+        /// </summary>
+        public static void AnswerModalWindows(Action open, Action<Form> answer)
+        {
+            using (Timer timer = new Timer())
+            {
+                timer.Interval = 50;
+                timer.Tick += (sender, e) =>
+                {
+                    foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                    {
+                        if (form.Modal)
+                        {
+                            answer(form);
+                        }
+                    }
+                };
+                timer.Start();
+                open();
+            }
+        }
+
+        /// <summary>
+        /// Runs the action, which opens a modal window; each window titled "Preview - ..." is read
+        /// and closed. Returns the text of its "textPreview" boxes, one entry per window.
         /// </summary>
         public static List<string> ReadPreviewWindows(Action open)
         {
             List<string> texts = new List<string>();
-            EventHandler onIdle = (sender, e) =>
+            AnswerModalWindows(open, form =>
             {
-                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                if (form.Text.StartsWith("Preview - "))
                 {
-                    if (form.Modal && form.Text.StartsWith("Preview - "))
-                    {
-                        texts.Add(form.Text + "\n" + Find<TextBox>(form, "textPreview").Text);
-                        form.Close();
-                    }
+                    texts.Add(form.Text + "\n" + Find<TextBox>(form, "textPreview").Text);
+                    form.Close();
                 }
-            };
-            Application.Idle += onIdle;
-            try
-            {
-                open();
-            }
-            finally
-            {
-                Application.Idle -= onIdle;
-            }
+            });
             return texts;
         }
 

@@ -148,8 +148,11 @@ namespace BuilderTests
             }
         }
 
-        [Fact]
-        public void DataTablePageGivesBackTheSelectedFieldsAndDelimiters()
+        /// <summary>
+        /// A worksheet's four columns, with Term as the term, Synonyms as its alternate, and Note
+        /// and Meaning as its definition.
+        /// </summary>
+        private static TermFieldsSelectionLogic FourColumnSelection()
         {
             TermFieldsSelectionLogic selection = new TermFieldsSelectionLogic();
             foreach (string name in new[] { "Term", "Synonyms", "Meaning", "Note" })
@@ -162,7 +165,13 @@ namespace BuilderTests
             selection.m_salDefinitionFields.Add(new TermFieldsSelectionLogic.CDefinitionFieldProps { Name = "Meaning" });
             selection.m_bAddTermWordsAsAlternates = true;
             selection.m_strSplitDelimiters = " ;";
+            return selection;
+        }
 
+        [Fact]
+        public void DataTablePageGivesBackTheSelectedFieldsAndDelimiters()
+        {
+            TermFieldsSelectionLogic selection = FourColumnSelection();
             MainDialog dialog = ShowWizard("");
             ControlTableTermFields page = new ControlTableTermFields(selection, null, dialog);
             Form host = Host(page);
@@ -181,6 +190,34 @@ namespace BuilderTests
                 Assert.True(selection.m_bAddTermWordsAsAlternates);
                 Assert.Equal(" ,;", selection.m_strSplitDelimiters);
                 Assert.Equal(selection.CreateSimpleDefinitionTemplate(), selection.m_strDefinitionTemplate);
+            }
+            finally
+            {
+                host.Dispose();
+                TestSupport.CloseQuietly(dialog);
+            }
+        }
+
+        [Fact]
+        public void AdvancedStylingKeepsTheDefinitionColumnsChosenOnThePage()
+        {
+            TermFieldsSelectionLogic selection = FourColumnSelection();
+            MainDialog dialog = ShowWizard("");
+            ControlTableTermFields page = new ControlTableTermFields(selection, null, dialog);
+            Form host = Host(page);
+            try
+            {
+                page.UpdateControl(DialogSelectTableFields.FormMode.Definition, new[] { "Meaning" });
+                string template = null;
+                TestSupport.AnswerModalWindows(() => TestSupport.Find<Button>(page, "buttonAdvanced").PerformClick(), form =>
+                {
+                    template = TestSupport.Find<TextBox>(form, "textTemplate").Text;
+                    TestSupport.Find<Button>(form, "buttonOK").PerformClick();
+                });
+
+                Assert.DoesNotContain("Note", template);
+                Assert.Equal(new[] { "Meaning" }, TestSupport.Find<ListBox>(page, "listDefinitions").Items.Cast<string>());
+                Assert.Equal(new[] { "Meaning" }, selection.m_salDefinitionFields.Select(f => f.Name));
             }
             finally
             {

@@ -380,6 +380,8 @@ namespace BuilderWizard
             // The flag is only set through AdvancedStylingOpened; this control never sets it.
             if (!_isAdvancedStylingOpened)
             {
+                // The dialog reads the project's fields, and its OK refills the list from them.
+                CopyFormToProject();
                 DialogAdvancedStyling styleDlg = new DialogAdvancedStyling(this);
                 styleDlg.ShowDialog();
             }
