@@ -226,6 +226,43 @@ namespace BuilderTests
             }
         }
 
+        [Fact]
+        public void BuildPageWritesTheGlossaryAndLogsEachWarningOnce()
+        {
+            string folder = TestSupport.NewFolder();
+            MainDialog dialog = ShowWizard("");
+            dialog.openedProject.m_gtgDataGenerator = TestSupport.GlsReader(TestSupport.WriteFile(folder, "gap.gls",
+                "Apple\r\nA sweet fruit.\r\n\r\nLonely\r\n\r\nCarrot\r\nA root vegetable.\r\n"));
+            controlBuild page = new controlBuild(dialog);
+            Form host = Host(page);
+            try
+            {
+                TestSupport.Find<TextBox>(page, "textProjectFile").Text = Path.Combine(folder, "gap.gpr");
+                TestSupport.Find<TextBox>(page, "textOutputFile").Text = Path.Combine(folder, "gap.bgl");
+                TextBox log = TestSupport.Find<TextBox>(page, "textLog");
+                TestSupport.AnswerModalWindows(() =>
+                {
+                    Assert.False(page.FinalizeStage(true));
+                    for (int wait = 0; wait < 6000 && !log.Text.EndsWith("."); wait++)
+                    {
+                        Application.DoEvents();
+                        System.Threading.Thread.Sleep(10);
+                    }
+                }, form => form.Close());
+
+                Assert.StartsWith("Start building...", log.Text);
+                Assert.EndsWith("Build completed.", log.Text);
+                Assert.Single(log.Text.Split('\n'), line => line.Contains("'Lonely'"));
+                Assert.Equal(2, new BglFile(Path.Combine(folder, "gap.bgl")).EndCount);
+                Assert.True(File.Exists(Path.Combine(folder, "gap.gpr")));
+            }
+            finally
+            {
+                host.Dispose();
+                TestSupport.CloseQuietly(dialog);
+            }
+        }
+
         /// <summary>
         /// Serves fixed rows to the selection logic, as a data source does.
         /// </summary>

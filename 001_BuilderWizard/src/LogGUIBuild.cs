@@ -31,18 +31,25 @@ namespace BuilderWizard
 
     private void WriteLog(string logMessage)
     {
-      m_messages += logMessage + "\r\n";
-      m_logUpdated = true;
+      lock (this)
+      {
+        m_messages += logMessage + "\r\n";
+        m_logUpdated = true;
+      }
     }
 
     public string allMessages
     {
       get
       {
-        // Reading clears the flag, so isLogUpdated reports only messages added since the last
-        // read. The text is kept until Reset.
-        m_logUpdated = false;
-        return m_messages;
+        // Reading hands back the messages added since the last read and clears them with the
+        // flag, so each message is shown once. The build thread adds messages meanwhile.
+        lock (this)
+        {
+          string messages = m_messages;
+          Reset();
+          return messages;
+        }
       }
     }
 
