@@ -17,7 +17,8 @@ namespace BuilderTests
 
         /// <summary>
         /// A project on an Excel worksheet, as the Data Source page sets it up: the stand-in for
-        /// Excel sits where the reader keeps Excel, and the file name goes through the editor.
+        /// Excel sits where the reader keeps Excel, and the file name goes through the editor, which
+        /// preselects the workbook's active sheet, "Terms", the second.
         /// </summary>
         private static GlossaryProject OpenWorkbook(bool firstRowHoldsNames, out ExcelReader reader, out Form host)
         {
@@ -65,7 +66,7 @@ namespace BuilderTests
                 selection.m_strSplitDelimiters = " ";
                 selection.m_salDefinitionFields.Clear();
                 selection.m_salDefinitionFields.Add(new TermFieldsSelectionLogic.CDefinitionFieldProps { Name = "Meaning" });
-                selection.m_salDefinitionFields.Add(new TermFieldsSelectionLogic.CDefinitionFieldProps { Name = "Note" });
+                selection.m_salDefinitionFields.Add(new TermFieldsSelectionLogic.CDefinitionFieldProps { Name = "Note", EscapeFieldValue = false });
                 selection.m_bDisplayValuesInSeparateLines = false;
                 selection.m_strDefinitionTemplate = selection.CreateSimpleDefinitionTemplate();
 
@@ -73,7 +74,7 @@ namespace BuilderTests
                 BglFile built = Build(project, out log);
                 Assert.Equal(new[]
                 {
-                    "Apple = Meaning: A sweet fruit.. Note: Grows on trees.  [Red fruit|Red|fruit]",
+                    "Apple = Meaning: A sweet fruit.. Note: <a href='https://example.org/fruit?name=apple&amp;kind=red'>Trees &amp; hedges</a>.  [Red fruit|Red|fruit]",
                     "Carrot = Meaning: A root vegetable.. Note: .  [Orange root|Orange|root]"
                 }, built.TermLines());
                 Assert.Equal(2, built.EndCount);

@@ -2,12 +2,17 @@
 // lack, and Mono cannot start a COM class by its ProgId, so ExcelReader never starts Excel here.
 // This library answers the members of Excel's late-bound object model that ExcelReader,
 // ExcelCellReader and ExcelCachedReader reach through DispatchHelper, and hands the reading of
-// .xls and .xlsx files to the ExcelDataReader package. Only tests and tries put an Application
-// where ExcelReader keeps Excel (its private fields _ExcelApp and _disHelper).
+// .xls and .xlsx files to the ExcelDataReader package. The package gives neither the active sheet
+// nor hyperlinks, so these are read from an .xlsx file's zip package; an .xls file, which is no
+// zip package, keeps the first sheet active and has no hyperlinks. Only tests and tries put an
+// Application where ExcelReader keeps Excel (its private fields _ExcelApp and _disHelper).
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
+using System.Linq;
 using System.Runtime.CompilerServices;
+using System.Xml.Linq;
 using ExcelDataReader;
 
 namespace ExcelApplication
@@ -48,8 +53,12 @@ namespace ExcelApplication
 
     public class Workbook
     {
+        private static readonly XNamespace Main = "http://schemas.openxmlformats.org/spreadsheetml/2006/main";
+        private static readonly XNamespace Relationship = "http://schemas.openxmlformats.org/officeDocument/2006/relationships";
+        private static readonly XNamespace PackageRelationships = "http://schemas.openxmlformats.org/package/2006/relationships";
+
         public Worksheets Worksheets { get; }
-        public Worksheet ActiveSheet => Worksheets[1];
+        public Worksheet ActiveSheet { get; private set; }
 
         internal Workbook(string fileName)
         {
@@ -73,6 +82,79 @@ namespace ExcelApplication
                 } while (reader.NextResult());
             }
             Worksheets = new Worksheets(sheets);
+            ActiveSheet = sheets[0];
+            using (FileStream stream = File.OpenRead(fileName))
+            {
+                if (stream.ReadByte() == 'P' && stream.ReadByte() == 'K')
+                {
+                    stream.Position = 0;
+                    using (ZipArchive package = new ZipArchive(stream))
+                    {
+                        ReadPackage(package, sheets);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// The workbook part lists the sheets, each with the relationship to its part, and its
+        /// view holds the 0-based active tab. A sheet's hyperlinks point through the sheet's own
+        /// relationships to their external targets.
+        /// </summary>
+        private void ReadPackage(ZipArchive package, List<Worksheet> sheets)
+        {
+            XDocument workbook = ReadPart(package, "xl/workbook.xml");
+            Dictionary<string, string> parts = ReadRelationships(package, "xl/_rels/workbook.xml.rels");
+            List<XElement> sheetElements = workbook.Descendants(Main + "sheet").ToList();
+            XElement view = workbook.Descendants(Main + "workbookView").FirstOrDefault();
+            int activeTab = (int?)view?.Attribute("activeTab") ?? 0;
+
+            for (int index = 0; index < sheetElements.Count; index++)
+            {
+                Worksheet sheet = sheets.Find(s => s.Name == (string)sheetElements[index].Attribute("name"));
+                if (sheet == null)
+                {
+                    continue;
+                }
+                if (index == activeTab)
+                {
+                    ActiveSheet = sheet;
+                }
+
+                string target = parts[(string)sheetElements[index].Attribute(Relationship + "id")];
+                string partName = target.StartsWith("/") ? target.Substring(1) : "xl/" + target;
+                int slash = partName.LastIndexOf('/');
+                Dictionary<string, string> links = ReadRelationships(package, partName.Substring(0, slash) + "/_rels/" + partName.Substring(slash + 1) + ".rels");
+                foreach (XElement hyperlink in ReadPart(package, partName).Descendants(Main + "hyperlink"))
+                {
+                    string id = (string)hyperlink.Attribute(Relationship + "id");
+                    if (id != null)
+                    {
+                        sheet.AddHyperlink((string)hyperlink.Attribute("ref"), links[id]);
+                    }
+                }
+            }
+        }
+
+        private static XDocument ReadPart(ZipArchive package, string name)
+        {
+            using (Stream part = package.GetEntry(name).Open())
+            {
+                return XDocument.Load(part);
+            }
+        }
+
+        /// <summary>
+        /// Each relationship's target by its id; a part without relationships has none.
+        /// </summary>
+        private static Dictionary<string, string> ReadRelationships(ZipArchive package, string name)
+        {
+            if (package.GetEntry(name) == null)
+            {
+                return new Dictionary<string, string>();
+            }
+            return ReadPart(package, name).Descendants(PackageRelationships + "Relationship")
+                .ToDictionary(r => (string)r.Attribute("Id"), r => (string)r.Attribute("Target"));
         }
     }
 
@@ -111,25 +193,57 @@ namespace ExcelApplication
 
     public class Worksheet
     {
+        private readonly Dictionary<Tuple<int, int>, string> _hyperlinks = new Dictionary<Tuple<int, int>, string>();
+
         public string Name { get; }
         public Range UsedRange { get; }
 
         internal Worksheet(string name, List<object[]> rows)
         {
             Name = name;
-            UsedRange = new Range(rows);
+            UsedRange = new Range(rows, _hyperlinks);
+        }
+
+        /// <summary>
+        /// Links each cell of a reference such as "D2" or "B2:C4" to the address.
+        /// </summary>
+        internal void AddHyperlink(string reference, string address)
+        {
+            string[] corners = reference.Split(':');
+            Tuple<int, int> first = ParseCell(corners[0]);
+            Tuple<int, int> last = ParseCell(corners[corners.Length - 1]);
+            for (int row = first.Item1; row <= last.Item1; row++)
+            {
+                for (int column = first.Item2; column <= last.Item2; column++)
+                {
+                    _hyperlinks[Tuple.Create(row, column)] = address;
+                }
+            }
+        }
+
+        /// <summary>
+        /// "D2" is row 2, column 4.
+        /// </summary>
+        private static Tuple<int, int> ParseCell(string cell)
+        {
+            int letters = cell.TakeWhile(char.IsLetter).Count();
+            int column = cell.Take(letters).Aggregate(0, (number, letter) => number * 26 + char.ToUpperInvariant(letter) - 'A' + 1);
+            return Tuple.Create(int.Parse(cell.Substring(letters)), column);
         }
     }
 
     /// <summary>
-    /// The cells from A1 to the last row and column that hold a value.
+    /// The cells from A1 to the last row and column that hold a value, so that a cell's place in
+    /// the range is its place in the sheet.
     /// </summary>
     public class Range
     {
         private readonly object[,] _values;
+        private readonly Dictionary<Tuple<int, int>, string> _hyperlinks;
 
-        internal Range(List<object[]> rows)
+        internal Range(List<object[]> rows, Dictionary<Tuple<int, int>, string> hyperlinks)
         {
+            _hyperlinks = hyperlinks;
             int rowCount = 1, columnCount = 1;
             for (int row = 0; row < rows.Count; row++)
             {
@@ -164,7 +278,15 @@ namespace ExcelApplication
         public object[,] Value2 => (object[,])_values.Clone();
 
         [IndexerName("Cells")]
-        public Cell this[int row, int column] => new Cell(_values[row, column]);
+        public Cell this[int row, int column]
+        {
+            get
+            {
+                string address;
+                _hyperlinks.TryGetValue(Tuple.Create(row, column), out address);
+                return new Cell(_values[row, column], address);
+            }
+        }
 
         private static bool IsEmpty(object value)
         {
@@ -206,21 +328,43 @@ namespace ExcelApplication
 
     public class Cell
     {
-        internal Cell(object value)
+        internal Cell(object value, string address)
         {
             Text = Convert.ToString(value);
+            Hyperlinks = new Hyperlinks(address);
         }
 
         public string Text { get; }
-
-        /// <summary>
-        /// The package gives no hyperlinks.
-        /// </summary>
-        public Hyperlinks Hyperlinks { get; } = new Hyperlinks();
+        public Hyperlinks Hyperlinks { get; }
     }
 
+    /// <summary>
+    /// A cell's hyperlinks: one when it has an address, none otherwise.
+    /// </summary>
     public class Hyperlinks
     {
-        public int Count => 0;
+        private readonly string _address;
+
+        internal Hyperlinks(string address)
+        {
+            _address = address;
+        }
+
+        public int Count => _address == null ? 0 : 1;
+
+        /// <summary>
+        /// 1-based, as in Excel.
+        /// </summary>
+        public Hyperlink this[int index] => index == 1 && _address != null ? new Hyperlink(_address) : throw new ArgumentOutOfRangeException(nameof(index));
+    }
+
+    public class Hyperlink
+    {
+        internal Hyperlink(string address)
+        {
+            Address = address;
+        }
+
+        public string Address { get; }
     }
 }
