@@ -172,6 +172,7 @@ namespace BuilderTests
         public void DataTablePageGivesBackTheSelectedFieldsAndDelimiters()
         {
             TermFieldsSelectionLogic selection = FourColumnSelection();
+            selection.m_salFieldsCollection.Insert(0, new TermFieldsSelectionLogic.CFieldPropBase { Name = "Term list" });
             MainDialog dialog = ShowWizard("");
             ControlTableTermFields page = new ControlTableTermFields(selection, null, dialog);
             Form host = Host(page);

@@ -120,9 +120,9 @@ namespace BuilderWizard
 
             if (!string.IsNullOrEmpty(projectFields.m_strTermField))
             {
-                // FindString matches a case-insensitive prefix and returns the first such item. It
-                // returns -1 when nothing matches, which leaves no term selected.
-                int iIndex = comboTerm.FindString(projectFields.m_strTermField);
+                // FindStringExact matches the whole name, case-insensitively. It returns -1 when
+                // nothing matches, which leaves no term selected.
+                int iIndex = comboTerm.FindStringExact(projectFields.m_strTermField);
                 comboTerm.SelectedIndex = iIndex;
             }
             else if (comboTerm.Items.Count > 0)

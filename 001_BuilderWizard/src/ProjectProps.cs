@@ -192,7 +192,12 @@ namespace BuilderWizard
             {
                 // try to load the image
                 Image img = Image.FromFile(openPath);
+                Image oldImage = this.pictureGlossIcon.Image;
                 this.pictureGlossIcon.Image = img;
+                if (oldImage != null)
+                {
+                    oldImage.Dispose(); // frees its handle and the file it was loaded from
+                }
 
                 // With the picture visible, the path box is hidden and the button moves to the
                 // path box's X, taking the space the path text used.
