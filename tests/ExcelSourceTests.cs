@@ -79,6 +79,10 @@ namespace BuilderTests
                 }, built.TermLines());
                 Assert.Equal(2, built.EndCount);
                 Assert.Contains("Warning #1201:Warning: empty or bad cell value 'D3'.", log);
+
+                // The table on "Other" starts in column B.
+                TestSupport.Find<ComboBox>(reader.ConfigEditor, "comboWorksheet").SelectedItem = "Other";
+                Assert.Equal(new[] { "Term", "Meaning" }, new[] { reader.GetFieldName(0), reader.GetFieldName(1) });
             }
             finally
             {

@@ -159,6 +159,9 @@ namespace ExcelTableReader {
                     }
 
                     _ExcelApp = null; // release this reference
+                    // The workbook went with Excel, so the next run opens the file again.
+                    _openedWorkbook = null;
+                    _fileModified = DateTime.MaxValue;
 
                 }
 
@@ -528,9 +531,9 @@ namespace ExcelTableReader {
         #endregion
         #region ExcelReader Sub_Methods
         /// <summary>
-        /// Opens the workbook read-only (third Open argument true). The finally block clears the
-        /// sheet, range and reader on success and failure alike, so a new sheet must be selected
-        /// after each open.
+        /// Closes the workbook opened before, then opens this one read-only (third Open argument
+        /// true). The finally block clears the sheet, range and reader on success and failure
+        /// alike, so a new sheet must be selected after each open.
         /// </summary>
         public bool OpenFile(string fileName) {
             if (!OpenExcelApplication()) {
@@ -539,6 +542,9 @@ namespace ExcelTableReader {
             try {
                 _fileModified = DateTime.MaxValue; // Reset time
                 _selectedFileDir = string.Empty; // Dir for reseting
+                if (_openedWorkbook != null) {
+                    _disHelper.DispatchInvoke(_openedWorkbook, "Close", false); // SaveChanges: false
+                }
                 object workBooks = _disHelper.DispatchGetProperty(_ExcelApp, "Workbooks");
                 // Workbooks.Open: FileName, UpdateLinks, ReadOnly, then optional arguments
                 object[] parameters = new object[] { 
@@ -746,12 +752,13 @@ namespace ExcelTableReader {
                                     return false;
                                 }
                             }
-                            string strColTitle = GetFieldValue(_minRow, columnID, EFieldType.eString);
-                            if (IsEmptyColumn(strColTitle, columnID, idx)) {
+                            // Cells are read by their place in the used range, 1-based.
+                            string strColTitle = GetFieldValue(_minRow, idx + 1, EFieldType.eString);
+                            if (IsEmptyColumn(strColTitle, idx + 1, idx)) {
                                 // no cells, we assume that all the next user cells are empty
                                 Array.Resize(ref _allColumns, idx);
 
-                                _lastColumn = ColumnIdToString(firstColumn + idx);
+                                _lastColumn = ColumnIdToString(firstColumn + idx - 1);
                                 break;
                             }
                             _allColumns[idx] = (_controlAdditionalConfig.ShowColumnNames) ? (strColTitle) : (ColumnIdToString(columnID));

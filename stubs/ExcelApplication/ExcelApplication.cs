@@ -60,6 +60,13 @@ namespace ExcelApplication
         public Worksheets Worksheets { get; }
         public Worksheet ActiveSheet { get; private set; }
 
+        /// <summary>
+        /// The file was read whole when the workbook was opened, so closing holds nothing to free.
+        /// </summary>
+        public void Close(object saveChanges = null)
+        {
+        }
+
         internal Workbook(string fileName)
         {
             List<Worksheet> sheets = new List<Worksheet>();
@@ -233,40 +240,48 @@ namespace ExcelApplication
     }
 
     /// <summary>
-    /// The cells from A1 to the last row and column that hold a value, so that a cell's place in
-    /// the range is its place in the sheet.
+    /// The cells from the first to the last row and column that hold a value, as in Excel: Cells
+    /// and Value2 count from the range's first cell, and each column knows its place in the sheet.
     /// </summary>
     public class Range
     {
         private readonly object[,] _values;
         private readonly Dictionary<Tuple<int, int>, string> _hyperlinks;
+        private readonly int _firstRow, _firstColumn;
 
         internal Range(List<object[]> rows, Dictionary<Tuple<int, int>, string> hyperlinks)
         {
             _hyperlinks = hyperlinks;
-            int rowCount = 1, columnCount = 1;
+            int firstRow = int.MaxValue, firstColumn = int.MaxValue, lastRow = 1, lastColumn = 1;
             for (int row = 0; row < rows.Count; row++)
             {
                 for (int column = 0; column < rows[row].Length; column++)
                 {
                     if (!IsEmpty(rows[row][column]))
                     {
-                        rowCount = Math.Max(rowCount, row + 1);
-                        columnCount = Math.Max(columnCount, column + 1);
+                        firstRow = Math.Min(firstRow, row + 1);
+                        firstColumn = Math.Min(firstColumn, column + 1);
+                        lastRow = Math.Max(lastRow, row + 1);
+                        lastColumn = Math.Max(lastColumn, column + 1);
                     }
                 }
             }
+            _firstRow = Math.Min(firstRow, lastRow);
+            _firstColumn = Math.Min(firstColumn, lastColumn);
+            int rowCount = lastRow - _firstRow + 1, columnCount = lastColumn - _firstColumn + 1;
 
             _values = (object[,])Array.CreateInstance(typeof(object), new[] { rowCount, columnCount }, new[] { 1, 1 });
-            for (int row = 0; row < Math.Min(rowCount, rows.Count); row++)
+            for (int row = 0; row < rowCount && _firstRow + row - 1 < rows.Count; row++)
             {
-                for (int column = 0; column < Math.Min(columnCount, rows[row].Length); column++)
+                object[] cells = rows[_firstRow + row - 1];
+                for (int column = 0; column < columnCount && _firstColumn + column - 1 < cells.Length; column++)
                 {
-                    _values[row + 1, column + 1] = IsEmpty(rows[row][column]) ? null : rows[row][column];
+                    object value = cells[_firstColumn + column - 1];
+                    _values[row + 1, column + 1] = IsEmpty(value) ? null : value;
                 }
             }
             Rows = new RangeRows(rowCount);
-            Columns = new RangeColumns(columnCount);
+            Columns = new RangeColumns(columnCount, _firstColumn);
         }
 
         public RangeRows Rows { get; }
@@ -283,7 +298,7 @@ namespace ExcelApplication
             get
             {
                 string address;
-                _hyperlinks.TryGetValue(Tuple.Create(row, column), out address);
+                _hyperlinks.TryGetValue(Tuple.Create(_firstRow + row - 1, _firstColumn + column - 1), out address);
                 return new Cell(_values[row, column], address);
             }
         }
@@ -306,14 +321,20 @@ namespace ExcelApplication
 
     public class RangeColumns
     {
-        internal RangeColumns(int count)
+        private readonly int _firstColumn;
+
+        internal RangeColumns(int count, int firstColumn)
         {
             Count = count;
+            _firstColumn = firstColumn;
         }
 
         public int Count { get; }
 
-        public RangeColumn this[int index] => new RangeColumn(index);
+        /// <summary>
+        /// The index counts from the range's first column; the column's number is its place in the sheet.
+        /// </summary>
+        public RangeColumn this[int index] => new RangeColumn(_firstColumn + index - 1);
     }
 
     public class RangeColumn
