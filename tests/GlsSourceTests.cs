@@ -59,6 +59,13 @@ namespace BuilderTests
             Assert.Equal(EGlossaryPropertiesIntegrity.NoGlossaryProperties, plain.GlossaryPropertiesIntegrity);
             Assert.Null(plain.GetGlossaryProperty(0));
             Assert.Equal(ExpectedTerms, ReadAllTerms(plain));
+
+            TextGlossaryFileReader empty = TestSupport.GlsReader(TestSupport.WriteFile(folder, "empty.gls", ""));
+            empty.OutputLog = new LogFake();
+            Assert.Empty(ReadAllTerms(empty));
+            TextGlossaryFileReader big = TestSupport.GlsReader(TestSupport.WriteFile(folder, "big.gls", "Big\r\n" + new string('x', 22000000)));
+            big.OutputLog = new LogFake();
+            Assert.Single(ReadAllTerms(big));
         }
 
         [Fact]

@@ -131,10 +131,13 @@ namespace TextGlossaryFileReaderLib
                 if (m_glrReader == null)
                     return 0;
                 // Progress is the reader position as a share of the size estimated at restart,
-                // e.g. 250 of 1000 gives 25. A zero estimate would divide by zero.
+                // e.g. 250 of 1000 gives 25; an empty file counts as read whole. The product is taken in
+                // 64 bits, so it does not overflow for a file of more than 21 million characters.
                 ISupportSimpleRandomAccess iSSR= m_glrReader as ISupportSimpleRandomAccess;
                 int iEs = iSSR.GetPosition();
-                int iPercent = iEs * 100 / m_iEstimatedSize;
+                if (m_iEstimatedSize == 0)
+                    return 100;
+                int iPercent = (int)((long)iEs * 100 / m_iEstimatedSize);
                 return iPercent;
             }
         }
