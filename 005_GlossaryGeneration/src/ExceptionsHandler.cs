@@ -49,8 +49,15 @@ namespace GlossaryGeneration
                     return;
                 }
 
-                DumpException(ex);
-                ShowOrLogMessage(ex);
+                try
+                {
+                    DumpException(ex);
+                }
+                finally
+                {
+                    // Shown or logged also when the dump file cannot be written.
+                    ShowOrLogMessage(ex);
+                }
             }
             catch (Exception)
             {

@@ -40,7 +40,7 @@ namespace GlossaryGeneration
                 {
                     foreach (XmlNode xnChild in xnItem.ChildNodes)
                     {
-                        if (xnItem.Prefix == s_strBabNamespace)
+                        if (xnChild.Prefix == s_strBabNamespace)
                         {
                             // Add throws on a repeated child name within the section, which leaves
                             // the previous settings in place.
