@@ -111,6 +111,19 @@ namespace BuilderTests
             var chosen = TestSupport.ReadPreviewWindows(() => project.PreviewSpecificTerm("Carrot", null, new LogFake()));
             Assert.Equal("Preview - Fruits\nCarrot\r\nA root vegetable.<br>Orange and crunchy.\r\n\r\n", chosen.Single());
             Assert.False(File.Exists(Path.Combine(folder, "fruits.bgl")));
+
+            // A source named without its folder, in a project never saved.
+            string current = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = folder;
+            try
+            {
+                project.m_gtgDataGenerator = TestSupport.GlsReader("fruits.gls");
+                Assert.Equal(first, TestSupport.ReadPreviewWindows(() => project.PreviewFirstEntry(new LogFake())));
+            }
+            finally
+            {
+                Environment.CurrentDirectory = current;
+            }
         }
     }
 }

@@ -307,6 +307,10 @@ namespace BuilderTests
             Assert.Equal("A&lt;B: 1 &lt; 2. Link: <a href='x'>x</a>. ", term.definition);
             Assert.Equal(new[] { "Salt & pepper", "Salt", "&", "pepper", "" }, Enumerable.Range(0, 5).Select(term.get_AlternateForm));
 
+            selection.m_strDefinitionTemplate = "<i title=\"1>0\">x</i><a name=<bab:FieldValue Name=\"Term\" Format=\"Text\"/>>y</a>";
+            selection.PrepareForTermsExtraction(reader);
+            Assert.Equal("<i title=\"1>0\">x</i><a name=Salt&#32;&amp;&#32;pepper>y</a>", selection.CreateTerm(reader).definition);
+
             selection.m_salDefinitionFields.Add(new TermFieldsSelectionLogic.CDefinitionFieldProps { Name = "Missing" });
             selection.m_strDefinitionTemplate = selection.CreateSimpleDefinitionTemplate();
             Assert.Contains("Missing", Assert.ThrowsAny<System.Exception>(() => selection.PrepareForTermsExtraction(reader)).Message);

@@ -63,10 +63,15 @@ namespace BuildProject
 
                 // Load the XML file
                 XmlDocument doc = new XmlDocument();
-                doc.Load(reader);
-
-                // Close the reader
-                reader.Close();
+                try
+                {
+                    doc.Load(reader);
+                }
+                finally
+                {
+                    // Close the reader, also when the file is no well-formed XML
+                    reader.Close();
+                }
 
                 // Search the document
                 XmlElement docElement = doc.DocumentElement;
@@ -153,10 +158,12 @@ namespace BuildProject
         }
 
 
-        public void Save()
+        /// <summary>
+        /// Returns false when the file could not be written.
+        /// </summary>
+        public bool Save()
         {
-            // The result is discarded, so a failed save goes unnoticed by the caller.
-            WriteToFile();
+            return WriteToFile();
         }
 
         #endregion Settings

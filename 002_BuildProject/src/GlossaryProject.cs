@@ -770,7 +770,8 @@ namespace BuildProject
 
         /// <summary>
         /// Compares the freshly built XML with the default snapshot and with the last saved or
-        /// loaded snapshot. If building throws, it answers false, meaning no save is needed.
+        /// loaded snapshot. If building throws, it answers true, so the changes are offered for
+        /// saving.
         /// </summary>
         public bool IsNeedToSave()
         {
@@ -795,7 +796,7 @@ namespace BuildProject
             {
                 // do nothing
             }
-            return false;
+            return true;
         }
 
         private void InitDefaultProjectXMLData()
@@ -968,11 +969,11 @@ namespace BuildProject
             ufiInitialization.SourceFile = strFilePath;
 
             EGlossaryPropertiesIntegrity egpProps = ufiInitialization.GlossaryPropertiesIntegrity;
-            // With no or partial properties in the source, the defaults are loaded first; with
-            // partial or complete ones, the source's values are laid on top of them. Complete
-            // properties therefore reuse the current list without resetting it.
+            // The defaults are loaded first, so nothing of an earlier project stays; with partial
+            // or complete properties, the source's values are laid on top of them.
             if ((egpProps == EGlossaryPropertiesIntegrity.NoGlossaryProperties) ||
-                (egpProps == EGlossaryPropertiesIntegrity.SomeGlossaryProperties))
+                (egpProps == EGlossaryPropertiesIntegrity.SomeGlossaryProperties) ||
+                (egpProps == EGlossaryPropertiesIntegrity.CompleteGlossaryProperties))
             {
                 bool bResult = CreateNewGlossaryProperties();
                 if (bResult == false)
@@ -1026,8 +1027,14 @@ namespace BuildProject
             XmlReader reader = XmlReader.Create(strFilePath);
             XmlDocument doc = new XmlDocument();
 
-            doc.Load(reader);
-            reader.Close();
+            try
+            {
+                doc.Load(reader);
+            }
+            finally
+            {
+                reader.Close(); // also when the file is no well-formed XML, so it is not kept open
+            }
 
             XmlElement docEl = doc.DocumentElement;
             // The root has to be named exactly "bab:GlossaryProject", prefix included.
@@ -1437,10 +1444,9 @@ namespace BuildProject
         {
             // The current generator must not be null here.
             string strRootDirectory = m_gtgDataGenerator.RootDirectory;
-            if (strRootDirectory == "") // not determined
+            if (strRootDirectory == "" && m_strFilePath != "") // not determined
             {
-                // For a project that has never been saved the path is empty, and
-                // GetDirectoryName("") throws an ArgumentException.
+                // A project that has never been saved has no path, and then the root stays empty.
                 strRootDirectory = Path.GetDirectoryName(m_strFilePath);
             }
 

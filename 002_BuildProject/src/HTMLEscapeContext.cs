@@ -47,10 +47,10 @@ namespace BuildProject
                                 if(m_chQuoteChar == '\0')
                                     m_chQuoteChar = c;
                                 break;
-                            // A '>' inside a quoted value does not end the tag, because the quote
-                            // branch above is taken first.
+                            // A '>' inside a quoted value does not end the tag.
                             case '>':
-                                m_bInsideTag = false;
+                                if(m_chQuoteChar == '\0')
+                                    m_bInsideTag = false;
                                 break;
                         }
                     }
@@ -71,11 +71,11 @@ namespace BuildProject
             {
                 
                 // Inside a quoted attribute only the quote character that opened it can end the
-                // value, so only that character is escaped; in a double-quoted value an apostrophe
-                // passes through unchanged.
+                // value, so only that character is escaped, and '%' for URL usage; in a
+                // double-quoted value an apostrophe passes through unchanged.
                 if (m_bInsideTag && m_chQuoteChar != '\0') {
                     //we are inside an html tag and inside a quoted string
-                    if (ch == m_chQuoteChar) {
+                    if (ch == m_chQuoteChar || ch == '%') {
                         switch (ch) {
                             case '\'':
                                 if (fuUsage == EFieldUsage.URL)
