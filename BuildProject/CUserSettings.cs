@@ -41,7 +41,7 @@ namespace BuildProject
         /// Application.UserAppDataPath is per user and per application version, so settings saved
         /// by one version are not read by another.
         /// </summary>
-        private String GetPeristentFileName()
+        private String GetPersistentFileName()
         {
             // Gets "Settings.xml" to the writeable user local settings folder.
             // Creating it if necessary.
@@ -53,7 +53,7 @@ namespace BuildProject
 
         private Boolean ReadFromFile()
         {
-            string strFile = GetPeristentFileName();
+            string strFile = GetPersistentFileName();
 
             try
             {
@@ -105,7 +105,7 @@ namespace BuildProject
             // The file is to be written to the user profile folder.
             // It will be created if it did not exist.
 
-            string strFile = GetPeristentFileName();
+            string strFile = GetPersistentFileName();
 
             try
             {
@@ -211,7 +211,7 @@ namespace BuildProject
             }
         }
 
-        public String CopyrightMesssage
+        public String CopyrightMessage
         {
             get
             {

@@ -530,13 +530,13 @@ namespace BuildProject
         {
             get
             {
-                string strValue = GetGlossaryPropertyValueByName(m_gpnXMLNames.m_sBrowseEnabld);
+                string strValue = GetGlossaryPropertyValueByName(m_gpnXMLNames.m_sBrowseEnabled);
                 return BooleanFromString(strValue);
             }
 
             set
             {
-                SetGlossaryPropertyValue(m_gpnXMLNames.m_sBrowseEnabld, value ? "Yes" : "No");
+                SetGlossaryPropertyValue(m_gpnXMLNames.m_sBrowseEnabled, value ? "Yes" : "No");
             }
         }
 
@@ -658,7 +658,7 @@ namespace BuildProject
 
             AuthorName = m_usUserSettings.AuthorName;
             AuthorEmail = m_usUserSettings.AuthorEmail;
-            CopyrightMessage = m_usUserSettings.CopyrightMesssage;
+            CopyrightMessage = m_usUserSettings.CopyrightMessage;
             return true;
         }
 
@@ -1530,14 +1530,14 @@ namespace BuildProject
         public void ReflectDataGeneratorOnSelectionFields(bool reset)
         { 
 
-            IFixedFieldsReader ffsReader = m_gtgDataGenerator as IFixedFieldsReader;
-            if (ffsReader == null)
+            IFixedFieldsReader ffrReader = m_gtgDataGenerator as IFixedFieldsReader;
+            if (ffrReader == null)
             {
                 return;
             }
 
             // reflect changes
-            m_tfsTermFieldSelection.ReadFieldNames(ffsReader);
+            m_tfsTermFieldSelection.ReadFieldNames(ffrReader);
 
             if (reset)
             {

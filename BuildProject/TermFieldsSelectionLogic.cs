@@ -360,17 +360,17 @@ namespace BuildProject
 			}
 		}
 		//=========================================================================================
-		public void ReadFieldNames(IFixedFieldsReader frrReader)
+		public void ReadFieldNames(IFixedFieldsReader ffrReader)
 		{
 			// The collection is rebuilt from scratch, so earlier column names do not carry over.
 			m_salFieldsCollection.Clear();
-			int lFieldCount = frrReader.FieldCount;
+			int lFieldCount = ffrReader.FieldCount;
 			for (int i = 0; i < lFieldCount; i++)
 			{
-				string strFieldName = frrReader.GetFieldName(i);
-				CFieldPropBase fieldName = new CFieldPropBase();
-				fieldName.Name = strFieldName;
-				m_salFieldsCollection.Add(fieldName);
+				string strFieldName = ffrReader.GetFieldName(i);
+				CFieldPropBase fpbField = new CFieldPropBase();
+				fpbField.Name = strFieldName;
+				m_salFieldsCollection.Add(fpbField);
 			}
 		}
 		//=========================================================================================
@@ -544,10 +544,10 @@ namespace BuildProject
 			public override void WriteToXML(XmlNode xnNode)
 			{
 				XmlDocument xdDoc = xnNode.OwnerDocument;
-				XmlAttribute xaTermNameAtt
+				XmlAttribute xaNameAtt
 					= xdDoc.CreateAttribute(s_strBabNamespace, s_strName, s_strNamespaceURI);
-				xaTermNameAtt.Value = Name;
-				xnNode.Attributes.Append(xaTermNameAtt);
+				xaNameAtt.Value = Name;
+				xnNode.Attributes.Append(xaNameAtt);
 			}
 		}
 		//=========================================================================================
@@ -580,10 +580,10 @@ namespace BuildProject
 				base.WriteToXML (xnNode);
 
 				XmlDocument xdDoc = xnNode.OwnerDocument;
-				XmlAttribute xaTermNameAtt
+				XmlAttribute xaSplitToWordsAtt
 					= xdDoc.CreateAttribute(s_strBabNamespace, s_strSplitToWords, s_strNamespaceURI);
-				xaTermNameAtt.Value = SplitToWords.ToString();
-				xnNode.Attributes.Append(xaTermNameAtt);
+				xaSplitToWordsAtt.Value = SplitToWords.ToString();
+				xnNode.Attributes.Append(xaSplitToWordsAtt);
 			}
 		}
 		//=========================================================================================
@@ -617,10 +617,10 @@ namespace BuildProject
 				base.WriteToXML (xnNode);
 
 				XmlDocument xdDoc = xnNode.OwnerDocument;
-				XmlAttribute xaTermNameAtt
+				XmlAttribute xaEscapeFieldValueAtt
 					= xdDoc.CreateAttribute(s_strBabNamespace, s_strEscapeFieldValue, s_strNamespaceURI);
-				xaTermNameAtt.Value = EscapeFieldValue.ToString();
-				xnNode.Attributes.Append(xaTermNameAtt);
+				xaEscapeFieldValueAtt.Value = EscapeFieldValue.ToString();
+				xnNode.Attributes.Append(xaEscapeFieldValueAtt);
 			}
 		}
 		//=========================================================================================
@@ -652,11 +652,11 @@ namespace BuildProject
 
 				foreach (T npfLogicField in this)
 				{
-					XmlElement xeAlternateField = xdDoc.CreateElement(s_strBabNamespace, s_strFieldName, s_strNamespaceURI);
+					XmlElement xeField = xdDoc.CreateElement(s_strBabNamespace, s_strFieldName, s_strNamespaceURI);
 
-					npfLogicField.WriteToXML(xeAlternateField);
+					npfLogicField.WriteToXML(xeField);
 
-					xnParent.AppendChild(xeAlternateField);
+					xnParent.AppendChild(xeField);
 				}
 			}
 		}

@@ -39,7 +39,7 @@ namespace Builder3.NewGlossarySource
             m_astrNames = new string[] { names.m_sTitle, names.m_sDescription, names.m_sAuthorName,
                 names.m_sAuthorEmail, names.m_sCopyright, names.m_sSourceLanguage, names.m_sTargetLanguage,
                 names.m_sIcon, names.m_sSourceCharset, names.m_sTargetCharset, names.m_sGlossaryType,
-                names.m_sVersionID, names.m_sBrowseEnabld, names.m_sCaseSensitive,
+                names.m_sVersionID, names.m_sBrowseEnabled, names.m_sCaseSensitive,
                 names.m_sSubstringMatchLength, names.m_sGlossaryManual, names.m_sMinClientVersion };
             m_astrValues = new string[] { "", "", "", "", "", "English", "English", "", strCharset, strCharset,
                 "0", "", "Yes", "0", "", "", "" };

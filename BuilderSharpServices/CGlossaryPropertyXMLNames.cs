@@ -22,7 +22,7 @@ namespace BuilderSharpServices
         /// "SubstringMatchLen" differ from their field names, and renaming any string breaks
         /// existing glossary files.
         /// </summary>
-        public string m_sBrowseEnabld = "BrowseEnabld";
+        public string m_sBrowseEnabled = "BrowseEnabld";
         public string m_sCaseSensitive = "CaseSensitive";
         public string m_sSubstringMatchLength = "SubstringMatchLen";
         public string m_sGlossaryManual = "GlossaryManual";

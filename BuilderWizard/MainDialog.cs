@@ -46,13 +46,13 @@ namespace BuilderWizard
         private StageType    _currentStage;
         private string _initProjectFile = "";
 
-        public GlossaryGeneration.ExceptionsHandler exeptionsHandler;
+        public GlossaryGeneration.ExceptionsHandler exceptionsHandler;
         public BuildProject.GlossaryProject openedProject; 
         #endregion
 
         public MainDialog()
         {
-            exeptionsHandler = new ExceptionsHandler();
+            exceptionsHandler = new ExceptionsHandler();
 
             InitializeComponent();
             openedProject = new GlossaryProject(EOperationMode.Builder);
@@ -287,7 +287,7 @@ namespace BuilderWizard
                 }
                 catch (Exception ex)
                 {
-                    if (validate) exeptionsHandler.OutException(ex);
+                    if (validate) exceptionsHandler.OutException(ex);
                 }
             }
 
@@ -542,7 +542,7 @@ namespace BuilderWizard
             }
             catch (System.Exception ex)
             {
-                exeptionsHandler.OutException(ex);
+                exceptionsHandler.OutException(ex);
             }
         }
 

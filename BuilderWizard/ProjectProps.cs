@@ -155,7 +155,7 @@ namespace BuilderWizard
             {
                 // A failure here stops the copy, so fields after the failing line keep their
                 // designer values.
-                _mainDlg.exeptionsHandler.OutException(ex);
+                _mainDlg.exceptionsHandler.OutException(ex);
             }
         }
 
@@ -783,7 +783,7 @@ namespace BuilderWizard
                 {
                     if (validate)
                     {
-                        mainDlg.exeptionsHandler.OutException(ex);
+                        mainDlg.exceptionsHandler.OutException(ex);
                     }
                 }
             }

@@ -234,11 +234,11 @@ namespace BuilderWizard
         }
         private void buttonBrowseOutput_Click(object sender, EventArgs e)
         {
-            string strThefilename = MainDialog.BrowseSave("Valrolio Glossaries", ".bgl", textOutputFile.Text, _mainDlg.openedProject.m_strFilePath);
-            if (strThefilename.Length > 0)
+            string strFileName = MainDialog.BrowseSave("Valrolio Glossaries", ".bgl", textOutputFile.Text, _mainDlg.openedProject.m_strFilePath);
+            if (strFileName.Length > 0)
             {
-                textOutputFile.Text = strThefilename;
-                _approvedOutputFile = strThefilename;
+                textOutputFile.Text = strFileName;
+                _approvedOutputFile = strFileName;
             }
         }
         #endregion
@@ -302,19 +302,19 @@ namespace BuilderWizard
             else
             {
                 // BuildCompressedGlossary must return a bool, or this cast throws.
-                bool builded = (bool)e.Result;
+                bool built = (bool)e.Result;
 
-                if (builded)
+                if (built)
                 {
                     labelBuildState.Text = "Build: Complete";
                     this.textLog.Text += "Build completed.";
 
-                    DialogResult drFileFixDlg = MessageBox.Show("Build completed successfully." +
+                    DialogResult drInstallDlg = MessageBox.Show("Build completed successfully." +
                         "\nWould you like to install the glossary on your Valrolio client?", 
                         System.Windows.Forms.Application.ProductName,
                         System.Windows.Forms.MessageBoxButtons.YesNo,
                         System.Windows.Forms.MessageBoxIcon.Information);
-                    if (drFileFixDlg == DialogResult.Yes)
+                    if (drInstallDlg == DialogResult.Yes)
                     {
                         try
                         {

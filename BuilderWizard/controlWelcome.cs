@@ -95,7 +95,7 @@ namespace BuilderWizard
             }
             catch (Exception ex)
             {
-                _mainDlg.exeptionsHandler.OutException(ex);
+                _mainDlg.exceptionsHandler.OutException(ex);
             }
         }
 

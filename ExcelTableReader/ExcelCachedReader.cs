@@ -26,7 +26,7 @@ namespace ExcelTableReader {
         public bool CanHandleRange() {
             object rows = _worksheetInfo.DisHelper.DispatchGetProperty(_worksheetInfo.UsedRange, "Rows");
             int rowsCount = (Int32)_worksheetInfo.DisHelper.DispatchGetProperty(rows, "Count");
-            return rowsCount <= _worksheetInfo.CachSize;
+            return rowsCount <= _worksheetInfo.CacheSize;
         }
 
         /// <summary>

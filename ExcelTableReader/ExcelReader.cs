@@ -24,7 +24,7 @@ namespace ExcelTableReader {
         // All settings tags:
         const string s_strFileName = "FileName"; // what files we should use
         const string s_strWorkSheet = "WorkSheet"; // Sheet in a selected file
-        const string s_strShowColumnNames = "ShowColumnNames"; // Column titles in fist row or without
+        const string s_strShowColumnNames = "ShowColumnNames"; // Column titles in first row or without
         #endregion
 
 
@@ -282,8 +282,8 @@ namespace ExcelTableReader {
                     // Open
                     if (OpenFile(FileName)) {
                         // Get Ws
-                        string[] names = null; int defAcriveSheetIdx = INVALID_INDEX;
-                        if (GetWorksheets(out names, out defAcriveSheetIdx)) {
+                        string[] names = null; int defActiveSheetIdx = INVALID_INDEX;
+                        if (GetWorksheets(out names, out defActiveSheetIdx)) {
                             // Select Ws
                             SelectWorksheet(WorkSheet, true, false);
                         }
@@ -347,7 +347,7 @@ namespace ExcelTableReader {
         /// null for unknown columns.
         /// </summary>
         public string GetFieldName(int columnIdx) {
-            // invalid columns must be empty, jush in case
+            // invalid columns must be empty, just in case
             if (!IsValidColumn(columnIdx)) {
                 return null;
             }
@@ -487,7 +487,7 @@ namespace ExcelTableReader {
         /// <summary>
         /// Also caps the probe row used in IsEmptyColumn.
         /// </summary>
-        public int CachSize {
+        public int CacheSize {
             get {
                 return 1000;
             }
@@ -594,7 +594,7 @@ namespace ExcelTableReader {
                     object defSheetObj = _disHelper.DispatchGetProperty(_openedWorkbook, "ActiveSheet");
                     if (names != null) {
                         for (int i = 0; i < wsCnt; ++i) {
-                            // Worsheets index are 1 based
+                            // Worksheets index are 1 based
                             ws = _disHelper.DispatchGetProperty(_sheetsCollection, "Item", i + 1);
                             names[i] = (String)_disHelper.DispatchGetProperty(ws, "Name");
                             if (object.Equals(ws, defSheetObj)) {
@@ -788,15 +788,15 @@ namespace ExcelTableReader {
             }
             int iMinI = (int)Math.Min(Math.Ceiling((decimal)(_maxRow / 2)), (decimal)(_minRow + 1));
 
-            // non caching, when the cells cach is smaller than 20
-            if (CachSize > 20) {
+            // non caching, when the cells cache is smaller than 20
+            if (CacheSize > 20) {
                 // Check that one of this:
                 // 1) we are starting from a dead end right part of the table
                 // 2) we stop at attempts to check the first term
                 // 3) we start from an empty line (up to 5); the first table line can be empty only if UpdateColumns is performed after setAttr("WorkSheet");
 
-                // using the cache size, because we do not want to overload Excell
-                iMinI = Math.Min(iMinI, (CachSize - 1));
+                // using the cache size, because we do not want to overload Excel
+                iMinI = Math.Min(iMinI, (CacheSize - 1));
             }
 
             // EFT_UNICODE_STRING just in case, fast operation

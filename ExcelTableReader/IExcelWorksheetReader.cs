@@ -4,7 +4,7 @@ namespace ExcelTableReader {
     /// late-bound objects with their dispatch helper.
     /// </summary>
     public interface IExcelWorksheetReader {
-        int CachSize { get; }
+        int CacheSize { get; }
         int MaxRow { get; }
         string FirstColumn { get; }
         string LastColumn { get; }

@@ -69,10 +69,10 @@ namespace GlossaryGeneration
         {
             // Message boxes are turned off for the exception and restored afterwards, so the
             // caller's message is the only one shown.
-            bool boldIsShowMsgBoxes = _isShowMsgBoxes;
+            bool oldIsShowMsgBoxes = _isShowMsgBoxes;
             _isShowMsgBoxes = false;
             OutException(ex);
-            _isShowMsgBoxes = boldIsShowMsgBoxes;
+            _isShowMsgBoxes = oldIsShowMsgBoxes;
 
             ShowOrLogMessage(msg);
         }

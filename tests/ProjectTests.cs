@@ -63,7 +63,7 @@ namespace BuilderTests
             Assert.Equal(GlossaryProject.NO_SUBSTR, project.SubstringMatchLength);
             Assert.Equal(settings.AuthorName, project.AuthorName);
             Assert.Equal(settings.AuthorEmail, project.AuthorEmail);
-            Assert.Equal(settings.CopyrightMesssage, project.CopyrightMessage);
+            Assert.Equal(settings.CopyrightMessage, project.CopyrightMessage);
             Assert.False(project.IsNeedToSave());
         }
 
@@ -74,14 +74,14 @@ namespace BuilderTests
             string stamp = Guid.NewGuid().ToString("N");
             settings.AuthorName = "Author " + stamp;
             settings.AuthorEmail = stamp + "@example.org";
-            settings.CopyrightMesssage = "(c) " + stamp;
+            settings.CopyrightMessage = "(c) " + stamp;
             settings.OutputGlossariesFolder = "";
             settings.Save();
 
             CUserSettings reread = new CUserSettings();
             Assert.Equal("Author " + stamp, reread.AuthorName);
             Assert.Equal(stamp + "@example.org", reread.AuthorEmail);
-            Assert.Equal("(c) " + stamp, reread.CopyrightMesssage);
+            Assert.Equal("(c) " + stamp, reread.CopyrightMessage);
             Assert.Equal("Author " + stamp, new GlossaryProject(EOperationMode.Builder).AuthorName);
         }
 
