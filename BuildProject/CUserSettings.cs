@@ -47,8 +47,7 @@ namespace BuildProject
             // Creating it if necessary.
 
             string strAppFolder = Application.UserAppDataPath;
-            string strFile = Path.Combine(strAppFolder, s_strSettingsFileName);
-            return strFile;
+            return Path.Combine(strAppFolder, s_strSettingsFileName);
         }
 
         private Boolean ReadFromFile()

@@ -152,9 +152,8 @@ namespace BuildProject
                                     m_slGeneratorByDisplayName.Add(strDisplayName, gtgGenerator);
                                     m_slGeneratorByIdentifier.Add(strIdentifier, gtgGenerator);
                                 }
-                                catch (Exception ex) // exceptions that occur within constructors
+                                catch (Exception) // exceptions that occur within constructors
                                 {
-                                    ex.ToString();
                                 }
                             }
                         }
@@ -241,9 +240,8 @@ namespace BuildProject
                         cstmDispose.Release();
                     }
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
-                    ex.ToString();
                 }
             }
         }
@@ -278,9 +276,7 @@ namespace BuildProject
         private IGlossaryTermsGenerator GetGeneratorBySourceName(string strSourceName)
         {
             IGlossaryTermsGenerator gtgDataSource = null;
-            bool bSuccess = false;
-
-            bSuccess = m_slGeneratorByIdentifier.TryGetValue(strSourceName, out gtgDataSource);
+            bool bSuccess = m_slGeneratorByIdentifier.TryGetValue(strSourceName, out gtgDataSource);
             if (bSuccess == false)
             {
                 bSuccess = m_slGeneratorByDisplayName.TryGetValue(strSourceName, out gtgDataSource);
@@ -326,8 +322,7 @@ namespace BuildProject
         {
             get
             {
-                string strTitle = GetGlossaryPropertyValueByName(m_gpnXMLNames.m_sTitle);
-                return strTitle;
+                return GetGlossaryPropertyValueByName(m_gpnXMLNames.m_sTitle);
             }
 
             set
@@ -340,8 +335,7 @@ namespace BuildProject
         {
             get
             {
-                string strValue = GetGlossaryPropertyValueByName(m_gpnXMLNames.m_sDescription);
-                return strValue;
+                return GetGlossaryPropertyValueByName(m_gpnXMLNames.m_sDescription);
             }
 
             set
@@ -354,8 +348,7 @@ namespace BuildProject
         {
             get
             {
-                string strValue = GetGlossaryPropertyValueByName(m_gpnXMLNames.m_sAuthorName);
-                return strValue;
+                return GetGlossaryPropertyValueByName(m_gpnXMLNames.m_sAuthorName);
             }
 
             set
@@ -368,8 +361,7 @@ namespace BuildProject
         {
             get
             {
-                string strValue = GetGlossaryPropertyValueByName(m_gpnXMLNames.m_sAuthorEmail);
-                return strValue;
+                return GetGlossaryPropertyValueByName(m_gpnXMLNames.m_sAuthorEmail);
             }
 
             set
@@ -382,8 +374,7 @@ namespace BuildProject
         {
             get
             {
-                string strValue = GetGlossaryPropertyValueByName(m_gpnXMLNames.m_sCopyright);
-                return strValue;
+                return GetGlossaryPropertyValueByName(m_gpnXMLNames.m_sCopyright);
             }
 
             set
@@ -396,8 +387,7 @@ namespace BuildProject
         {
             get
             {
-                string strValue = GetGlossaryPropertyValueByName(m_gpnXMLNames.m_sSourceLanguage);
-                return strValue;
+                return GetGlossaryPropertyValueByName(m_gpnXMLNames.m_sSourceLanguage);
             }
 
             set
@@ -410,8 +400,7 @@ namespace BuildProject
         {
             get
             {
-                string strValue = GetGlossaryPropertyValueByName(m_gpnXMLNames.m_sTargetLanguage);
-                return strValue;
+                return GetGlossaryPropertyValueByName(m_gpnXMLNames.m_sTargetLanguage);
             }
 
             set
@@ -424,8 +413,7 @@ namespace BuildProject
         {
             get
             {
-                string strValue = GetGlossaryPropertyValueByName(m_gpnXMLNames.m_sIcon);
-                return strValue;
+                return GetGlossaryPropertyValueByName(m_gpnXMLNames.m_sIcon);
             }
 
             set
@@ -438,8 +426,7 @@ namespace BuildProject
         {
             get
             {
-                string strValue = GetGlossaryPropertyValueByName(m_gpnXMLNames.m_sSourceCharset);
-                return strValue;
+                return GetGlossaryPropertyValueByName(m_gpnXMLNames.m_sSourceCharset);
             }
 
             set
@@ -452,8 +439,7 @@ namespace BuildProject
         {
             get
             {
-                string strValue = GetGlossaryPropertyValueByName(m_gpnXMLNames.m_sTargetCharset);
-                return strValue;
+                return GetGlossaryPropertyValueByName(m_gpnXMLNames.m_sTargetCharset);
             }
 
             set
@@ -466,8 +452,7 @@ namespace BuildProject
         {
             get
             {
-                string strValue = GetGlossaryPropertyValueByName(m_gpnXMLNames.m_sGlossaryType);
-                return strValue;
+                return GetGlossaryPropertyValueByName(m_gpnXMLNames.m_sGlossaryType);
             }
 
             set
@@ -483,8 +468,7 @@ namespace BuildProject
         {
             get
             {
-                bool bUtfEnabled = CGlossaryTypeFlags.IsFlagSet(GlossaryTypeFlags, m_gtfTypeFlags.m_ul_UTF8);
-                return bUtfEnabled;
+                return CGlossaryTypeFlags.IsFlagSet(GlossaryTypeFlags, m_gtfTypeFlags.m_ul_UTF8);
             }
 
             set
@@ -500,8 +484,7 @@ namespace BuildProject
         {
             get
             {
-                bool buseCorrections = ! CGlossaryTypeFlags.IsFlagSet(GlossaryTypeFlags, m_gtfTypeFlags.m_ul_NoCorrections);
-                return buseCorrections;
+                return ! CGlossaryTypeFlags.IsFlagSet(GlossaryTypeFlags, m_gtfTypeFlags.m_ul_NoCorrections);
             }
             set
             {
@@ -517,8 +500,7 @@ namespace BuildProject
         private bool BooleanFromString(string strLogic)
         {
             StringComparison ignoreCase = StringComparison.InvariantCultureIgnoreCase;
-            bool bResult = strLogic.Equals("Yes", ignoreCase) || strLogic.Equals("True", ignoreCase) || (strLogic == "1");
-            return bResult;
+            return strLogic.Equals("Yes", ignoreCase) || strLogic.Equals("True", ignoreCase) || (strLogic == "1");
         }
 
 
@@ -568,8 +550,7 @@ namespace BuildProject
                     return NO_SUBSTR;
                 }
 
-                int iLength = int.Parse(strValue);
-                return iLength;
+                return int.Parse(strValue);
             }
 
             set
@@ -586,8 +567,7 @@ namespace BuildProject
         {
             get
             {
-                string strValue = GetGlossaryPropertyValueByName(m_gpnXMLNames.m_sGlossaryManual);
-                return strValue;
+                return GetGlossaryPropertyValueByName(m_gpnXMLNames.m_sGlossaryManual);
             }
 
             set
@@ -600,8 +580,7 @@ namespace BuildProject
         {
             get
             {
-                string strValue = GetGlossaryPropertyValueByName(m_gpnXMLNames.m_sMinClientVersion);
-                return strValue;
+                return GetGlossaryPropertyValueByName(m_gpnXMLNames.m_sMinClientVersion);
             }
 
             set
@@ -1135,39 +1114,32 @@ namespace BuildProject
             pWriter.set_InitialParameter(0, strTargetFilePath);
 
             // 0 ms sleep, no term limit and no term filter: the full build at full speed.
-            bool bSuccess = CompileGlossary(pWriter, bw, pLog, 0, -1, "");
-            return bSuccess;
+            return CompileGlossary(pWriter, bw, pLog, 0, -1, "");
         }
 
 
         public bool PreviewGlossary(BackgroundWorker bw, CompressedGlossaryWriter.IGlossaryLog pLog)
         {
-            ClientResultPreview.IGlossaryWriter pWriter = new ClientResultPreview.ClientResultPreviewClass();
-            IGlossaryWriter pBaseWriter = pWriter as IGlossaryWriter;
+            IGlossaryWriter pWriter = new ClientResultPreview.ClientResultPreviewClass();
 
             // Sleeps 1000 ms after each term, pacing the preview.
-            bool bSuccess = CompileGlossary(pBaseWriter, bw, pLog, 1000, -1, "");
-            return bSuccess;
+            return CompileGlossary(pWriter, bw, pLog, 1000, -1, "");
         }
 
         public bool PreviewFirstEntry(CompressedGlossaryWriter.IGlossaryLog pLog)
         {
-            ClientResultPreview.IGlossaryWriter pWriter = new ClientResultPreview.ClientResultPreviewClass();
-            IGlossaryWriter pBaseWriter = pWriter as IGlossaryWriter;
+            IGlossaryWriter pWriter = new ClientResultPreview.ClientResultPreviewClass();
 
             // No worker, so no progress or cancelling; stops after one term.
-            bool bSuccess = CompileGlossary(pBaseWriter, null, pLog, 0, 1, "");
-            return bSuccess;
+            return CompileGlossary(pWriter, null, pLog, 0, 1, "");
         }
 
         public bool PreviewSpecificTerm(string strTerm, BackgroundWorker bw, CompressedGlossaryWriter.IGlossaryLog pLog)
         {
-            ClientResultPreview.IGlossaryWriter pWriter = new ClientResultPreview.ClientResultPreviewClass();
-            IGlossaryWriter pBaseWriter = pWriter as IGlossaryWriter;
+            IGlossaryWriter pWriter = new ClientResultPreview.ClientResultPreviewClass();
 
             // Only terms whose title equals strTerm exactly (case-sensitive) are written.
-            bool bSuccess = CompileGlossary(pBaseWriter, bw, pLog, 0, -1, strTerm);
-            return bSuccess;
+            return CompileGlossary(pWriter, bw, pLog, 0, -1, strTerm);
         }
 
 
@@ -1565,8 +1537,7 @@ namespace BuildProject
                 {
                     strOutputGlossariesFolder = Path.GetDirectoryName(m_strFilePath);
                 }
-                string strGlossaryFilePath = Path.Combine(strOutputGlossariesFolder, strProjectName) + s_strGlossaryExtension;
-                return strGlossaryFilePath;
+                return Path.Combine(strOutputGlossariesFolder, strProjectName) + s_strGlossaryExtension;
             }
         }
 

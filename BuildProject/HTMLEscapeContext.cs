@@ -29,10 +29,7 @@ namespace BuildProject
         /// </summary>
         public void UpdateContext(String strHTML)
         {
-            char c;
-
-            foreach(char ch in strHTML) {
-                c = ch;
+            foreach(char c in strHTML) {
                 if (m_bInsideTag) {
                     //inside a tag, could be quotes
                     if (c == m_chQuoteChar && c != '\0') {

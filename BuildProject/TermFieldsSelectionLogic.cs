@@ -254,8 +254,7 @@ namespace BuildProject
 			// these back to the same escape setting.
 			string strFieldEscapeType = bEscapeFieldValue ? "Text" : "HTML";
 			string strEscapedFieldName = EscapeXML(strFieldName);
-			string strFieldTag = "<bab:FieldValue Name=\"" + strEscapedFieldName + "\" Format=\"" + strFieldEscapeType + "\"/>";
-			return strFieldTag;
+			return "<bab:FieldValue Name=\"" + strEscapedFieldName + "\" Format=\"" + strFieldEscapeType + "\"/>";
 		}
 		//=========================================================================================
 		public string CreateSimpleDefinitionTemplate()
@@ -884,8 +883,7 @@ namespace BuildProject
 		{
 			// The term builds its alternates and definition immediately, from the reader's current
 			// record.
-			CFixedFieldsTerm gtResult = new CFixedFieldsTerm(this, ffrReader);
-			return gtResult;
+			return new CFixedFieldsTerm(this, ffrReader);
 		}
 		//=========================================================================================
 		class CFixedFieldsTerm : IGlossaryTerm
@@ -1030,8 +1028,7 @@ namespace BuildProject
 				{
 					// The title is read from the reader each time, so it reflects the reader's
 					// current record, not the one this term was built from.
-					string  strFieldValue = m_ffrReader.GetFieldValue(m_tfslLogic.m_iMainTermTitleFieldIndex, EFieldType.ESCAPED_MULTIPLE_VALUE);
-					return strFieldValue;
+					return m_ffrReader.GetFieldValue(m_tfslLogic.m_iMainTermTitleFieldIndex, EFieldType.ESCAPED_MULTIPLE_VALUE);
 				}
 			}
 

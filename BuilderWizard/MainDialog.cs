@@ -249,7 +249,7 @@ namespace BuilderWizard
             }
 
             // handle "back" only from the second page and on!
-            this.buttonBack.Enabled = (_currentStage == StageType.WIZARD_STAGE_START) ? false:true;
+            this.buttonBack.Enabled = _currentStage != StageType.WIZARD_STAGE_START;
 
             UpdateTitle((IWizardStageControl)ctrl);
         }

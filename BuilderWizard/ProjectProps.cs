@@ -87,10 +87,7 @@ namespace BuilderWizard
                   @"\.[0-9]{1,3}\.[0-9]{1,3}\.)|(([a-zA-Z0-9\-]+\" +
                   @".)+))([a-zA-Z]{2,4}|[0-9]{1,3})(\]?)$";
             Regex re = new Regex(strRegex);
-            if (re.IsMatch(inputEmail))
-                return (true);
-            else
-                return (false);
+            return re.IsMatch(inputEmail);
         }
 
         private void buttonAdvanced_Click(object sender, System.EventArgs e)
@@ -111,8 +108,7 @@ namespace BuilderWizard
             string[] values = new string[max];
             for (int i = 0; i < max; ++i)
             {
-                string name = CLanguageTables.GetTargetLanguageNameByIndex(i);
-                values[i] = name;
+                values[i] = CLanguageTables.GetTargetLanguageNameByIndex(i);
             }
 
             // Sorting puts an exact name such as "English" before longer names starting with it.

@@ -156,8 +156,6 @@ namespace ExcelTableReader
 			InitializeComponent();
 
 			_parentExcelReader = parentExcelReader;
-
-			FileVersionInfo fileVersionInfo = FileVersionInfo.GetVersionInfo(Application.ExecutablePath);
 		}
 
 		public void CopySettingsToControl()
@@ -310,9 +308,8 @@ namespace ExcelTableReader
 		{
 			var now = DateTime.Now;
 			var diff = now.Subtract( _buttonLastUsed );
-			// MinInterval is in seconds and one tick is 100 ns, so 10 * 1E+7 = 100,000,000 ticks,
-			// which is 10 seconds. A click at exactly 10 s after the last one is still ignored.
-			if( (double)MinInterval*1E+7 >= diff.Ticks )
+			// MinInterval is in seconds. A click at exactly 10 s after the last one is still ignored.
+			if( MinInterval * TimeSpan.TicksPerSecond >= diff.Ticks )
 			{
 				return;
 			}

@@ -15,22 +15,16 @@ namespace ExcelTableReader {
         }
 
         public object DispatchSetProperty(object obj, String propName, object param) {
-            object[] parameters;
-            parameters = new Object[] { param };
-            return DispatchProperty(false, obj, propName, parameters);
+            return DispatchProperty(false, obj, propName, new object[] { param });
         }
         public object DispatchGetProperty(object obj, String propName) {
             return DispatchGetProperty(obj, propName, (object[])null);
         }
         public object DispatchGetProperty(object obj, String propName, object param) {
-            object[] parameters;
-            parameters = new Object[] { param };
-            return DispatchGetProperty(obj, propName, parameters);
+            return DispatchGetProperty(obj, propName, new object[] { param });
         }
         public object DispatchGetProperty(object obj, String propName, object param1, object param2) {
-            object[] parameters;
-            parameters = new Object[] { param1, param2 };
-            return DispatchGetProperty(obj, propName, parameters);
+            return DispatchGetProperty(obj, propName, new object[] { param1, param2 });
         }
         public object DispatchGetProperty(object obj, String propName, object[] parameters) {
             return DispatchProperty(true, obj, propName, parameters);
@@ -53,14 +47,10 @@ namespace ExcelTableReader {
             return DispatchInvoke(obj, method, (object[])null);
         }
         public object DispatchInvoke(object obj, String method, object param) {
-            object[] parameters;
-            parameters = new Object[] { param };
-            return DispatchInvoke(obj, method, parameters);
+            return DispatchInvoke(obj, method, new object[] { param });
         }
         public object DispatchInvoke(object obj, String method, object param1, object param2) {
-            object[] parameters;
-            parameters = new Object[] { param1, param2 };
-            return DispatchInvoke(obj, method, parameters);
+            return DispatchInvoke(obj, method, new object[] { param1, param2 });
         }
 
         public object DispatchInvoke(object obj, String method, object[] parameters) {

@@ -113,14 +113,11 @@ namespace TextGlossaryFileReaderLib
                 // reopens the file from the beginning.
                 if(m_glrReader == null)
                     RestartTerms();
-                // The following line is equivalent to m_glrReader.NextTerm, 
-                // but was required to fix the compiler error that .NextTerm is not compatible to the interface
-                Builder3.GLSReader.IGlossarySource IGS = m_glrReader;
-                Builder3.GLSReader.IGlossaryTerm g_t= IGS.NextTerm;
+                Builder3.GLSReader.IGlossaryTerm gtTerm = m_glrReader.NextTerm;
                 // A null term marks the end of the source.
-                if (g_t == null)
+                if (gtTerm == null)
                     return null;
-                return g_t as Builder3.NewGlossarySource.IGlossaryTerm;
+                return gtTerm as Builder3.NewGlossarySource.IGlossaryTerm;
             }
         }
 
@@ -133,12 +130,9 @@ namespace TextGlossaryFileReaderLib
                 // Progress is the reader position as a share of the size estimated at restart,
                 // e.g. 250 of 1000 gives 25; an empty file counts as read whole. The product is taken in
                 // 64 bits, so it does not overflow for a file of more than 21 million characters.
-                ISupportSimpleRandomAccess iSSR= m_glrReader as ISupportSimpleRandomAccess;
-                int iEs = iSSR.GetPosition();
                 if (m_iEstimatedSize == 0)
                     return 100;
-                int iPercent = (int)((long)iEs * 100 / m_iEstimatedSize);
-                return iPercent;
+                return (int)((long)m_glrReader.GetPosition() * 100 / m_iEstimatedSize);
             }
         }
 
@@ -153,12 +147,10 @@ namespace TextGlossaryFileReaderLib
             // check whether there are glossary properties at the beginning of the file
             m_bHasGlossaryProperties = FileHasPropertiesHeader(strFileName);
             m_glrReader = new Builder3.GLSReader.GLSReader();
-            (m_glrReader as Builder3.GLSReader.IGlossarySource).OutputLog = m_pLog;
-            Builder3.GLSReader.IGlossarySource iGS = m_glrReader ;
+            m_glrReader.OutputLog = m_pLog;
             // Parameter index 0 carries the source file path to the reader.
-            iGS.set_InitialParameter(0, strFileName);
-            ISupportSimpleRandomAccess iSSR =  m_glrReader as ISupportSimpleRandomAccess;
-            m_iEstimatedSize = iSSR.GetEstimatedSize();
+            m_glrReader.set_InitialParameter(0, strFileName);
+            m_iEstimatedSize = m_glrReader.GetEstimatedSize();
 
             //Now set the glossary properties
             m_vgpGlossProps.Clear();
@@ -168,12 +160,12 @@ namespace TextGlossaryFileReaderLib
                 // empty name.
                 for(int iWhich = 0 ; ; iWhich++)
                 {
-                    string strName = iGS.get_GlossaryPropertyName(iWhich);
+                    string strName = m_glrReader.get_GlossaryPropertyName(iWhich);
                     if (strName == null)
                         break;
                     if (strName == "")
                         break; // After this any left over structure is of no purpose
-                    string strValue = iGS.get_GlossaryPropertyValue(iWhich);
+                    string strValue = m_glrReader.get_GlossaryPropertyValue(iWhich);
                     CGlossaryProperty gpProp = new CGlossaryProperty();
                     gpProp.Name = strName;
                     gpProp.Value = strValue;
@@ -265,8 +257,7 @@ namespace TextGlossaryFileReaderLib
                     char[] acStart = new char[4];
                     srFile.Read(acStart, 0, 4);
                     string strStart = new string(acStart);
-                    bool bRes = strStart == "### ";
-                    return bRes;
+                    return strStart == "### ";
                 }
             }
             catch (Exception)
