@@ -12,7 +12,7 @@ namespace BuilderWizard
         FormMode _mode;
         #endregion 
 
-        #region 'Overloads và ctors'
+        #region 'Overloads and ctors'
         /// <summary>
         /// Pre-selects the columns already assigned to this mode. Undefined selects none.
         /// </summary>

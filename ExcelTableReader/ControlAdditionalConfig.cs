@@ -14,7 +14,7 @@ namespace ExcelTableReader
             _parentExcelReader = parentExcelReader;
         }
 
-        #region Proprietà
+        #region Properties
 
         public bool ShowColumnNames
         {
@@ -22,7 +22,7 @@ namespace ExcelTableReader
             set { checkColumnNames.Checked = value; }
         }
 
-        #endregion Proprietà
+        #endregion Properties
 
         public void CopySettingsToControl()
         {
