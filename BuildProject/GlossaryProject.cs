@@ -1263,7 +1263,7 @@ namespace BuildProject
                 }
 
                 pWriter.WriteTerm(pAdapterTerm);
-                iNumTermsCompiled++; // termds compiled (if any?)
+                iNumTermsCompiled++; // terms compiled (if any?)
 
                 if (iSleepTimeMS > 0)
                 {
@@ -1338,7 +1338,7 @@ namespace BuildProject
                 }
 
                 pWriter.WriteTerm(ngtTerm);
-                iNumTermsCompiled++; // termds compiled (if any?)
+                iNumTermsCompiled++; // terms compiled (if any?)
 
                 if (iSleepTimeMS > 0)
                 {
@@ -1685,8 +1685,8 @@ namespace BuildProject
 
         /// <summary>
         /// New project should have empty values. As if a new project is created and then closed.
-        /// Glossary property XML test is set to default Valrolio xml values.
-        /// If project will not be cahnhed from default an attemp to diseable save project button will faile in case when default XML values are stored for a nem project
+        /// Glossary property XML text is set to default Valrolio xml values.
+        /// If project will not be changed from default, an attempt to disable the save project button will fail in case when default XML values are stored for a new project
         /// If project contains valid default value a change in data source parameter will be stored
         /// </summary>
         private string m_defaultProjectXMLData = string.Empty;

@@ -111,7 +111,7 @@ namespace BuilderWizard
         }
 
         /// <summary>
-        /// Tries the enable the button preview. 
+        /// Tries to enable the Preview button. 
         /// The preview button becomes enabled, if there is enough information to complete a preview action.
         /// </summary>
         /// <returns>Has the button "Preview" been enabled.</returns>

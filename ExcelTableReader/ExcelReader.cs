@@ -227,7 +227,7 @@ namespace ExcelTableReader {
 
         public void ResetConfiguration() {
             _xmlMap.Reset();
-            _controlFileSettings.CopySettingsToControl(); // ReadXMLData() in settingUI.cs does not supports null
+            _controlFileSettings.CopySettingsToControl(); // ReadXMLData() in settingUI.cs does not support null
             _controlAdditionalConfig.CopySettingsToControl();
         }
 
@@ -541,7 +541,7 @@ namespace ExcelTableReader {
             }
             try {
                 _fileModified = DateTime.MaxValue; // Reset time
-                _selectedFileDir = string.Empty; // Dir for reseting
+                _selectedFileDir = string.Empty; // Dir for resetting
                 if (_openedWorkbook != null) {
                     _disHelper.DispatchInvoke(_openedWorkbook, "Close", false); // SaveChanges: false
                 }

@@ -30,7 +30,7 @@ namespace GlossaryGeneration
         public  string Value;
     };
 
-    // interface for unique data file intialization
+    // interface for unique data file initialization
     public interface IUniqueFileInitialization
     {
         // return the number of file types that registered 

@@ -190,7 +190,7 @@ namespace TextGlossaryFileReaderLib
 		/// </summary>
 		public void UpdateConfigurationFromEditor()
 		{
-			// We assume that changes to our configuration may have been made outside our's editor.
+			// We assume that changes to our configuration may have been made outside our editor.
 			// We update the configuration from our editor.
 			m_tfreEditor.CopySettingsFromControl(this);
 		}
