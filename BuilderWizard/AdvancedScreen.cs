@@ -300,9 +300,9 @@ namespace BuilderWizard
       mainDlg.openedProject.SubstringMatchLength = (int)numericSubstrUpDown.Value;
       mainDlg.openedProject.UseUTF8Encoding = checkUTF.Checked;
       mainDlg.openedProject.GlossaryManual = textManualFile.Text;
-      // This overrides the value written above. With substring search unchecked, 0 is stored
-      // whatever the up-down shows.
-      mainDlg.openedProject.SubstringMatchLength = checkEnableSubSearch.Checked ? (int)numericSubstrUpDown.Value : 0;
+      // This overrides the value written above. With substring search unchecked, NO_SUBSTR is
+      // stored whatever the up-down shows.
+      mainDlg.openedProject.SubstringMatchLength = checkEnableSubSearch.Checked ? (int)numericSubstrUpDown.Value : BuildProject.GlossaryProject.NO_SUBSTR;
     }
 
     /// <summary>
