@@ -222,8 +222,8 @@ namespace BuilderWizard
                     break;
 
                 case StageType.WIZARD_STAGE_DataSource2:
-                    IAdditionalConfigEditor addVisualCallback = openedProject.m_gtgDataGenerator as IAdditionalConfigEditor;
-                    ctrl = new ControlTableTermFields(openedProject.m_tfsTermFieldSelection, (addVisualCallback != null) ? addVisualCallback.ControlAdditionalConfig : null, this);
+                    IAdditionalConfigEditor additionalConfigEditor = openedProject.m_gtgDataGenerator as IAdditionalConfigEditor;
+                    ctrl = new ControlTableTermFields(openedProject.m_tfsTermFieldSelection, (additionalConfigEditor != null) ? additionalConfigEditor.ControlAdditionalConfig : null, this);
                     // The project reports field collection through this page, so the callback is
                     // replaced each time the page is rebuilt.
                     openedProject.m_fccExternalFieldsCollectionCallback = (IFieldsCollectionCallback)ctrl;

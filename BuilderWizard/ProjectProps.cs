@@ -268,8 +268,8 @@ namespace BuilderWizard
             this.textGlossaryName = new System.Windows.Forms.TextBox();
             this.label11 = new System.Windows.Forms.Label();
             this.toolGlossName = new System.Windows.Forms.ToolTip(this.components);
-            this.toolAutorName = new System.Windows.Forms.ToolTip(this.components);
-            this.toolAutorEmail = new System.Windows.Forms.ToolTip(this.components);
+            this.toolAuthorName = new System.Windows.Forms.ToolTip(this.components);
+            this.toolAuthorEmail = new System.Windows.Forms.ToolTip(this.components);
             this.toolDescription = new System.Windows.Forms.ToolTip(this.components);
             this.toolCopyright = new System.Windows.Forms.ToolTip(this.components);
             this.toolSourceLang = new System.Windows.Forms.ToolTip(this.components);
@@ -374,7 +374,7 @@ namespace BuilderWizard
             this.label2.Size = new System.Drawing.Size(108, 13);
             this.label2.TabIndex = 76;
             this.label2.Text = "Glossary Author email";
-            this.toolAutorEmail.SetToolTip(this.label2, "This email is used when users write to the glossary author");
+            this.toolAuthorEmail.SetToolTip(this.label2, "This email is used when users write to the glossary author");
             // 
             // textCopyright
             // 
@@ -473,7 +473,7 @@ namespace BuilderWizard
             this.label10.Size = new System.Drawing.Size(110, 13);
             this.label10.TabIndex = 49;
             this.label10.Text = "Glossary Author name";
-            this.toolAutorName.SetToolTip(this.label10, "Your name or your company name.\r\nWill be shown in the glossary details screen");
+            this.toolAuthorName.SetToolTip(this.label10, "Your name or your company name.\r\nWill be shown in the glossary details screen");
             // 
             // textGlossaryName
             // 
@@ -504,23 +504,23 @@ namespace BuilderWizard
             this.toolGlossName.ReshowDelay = 0;
             this.toolGlossName.ShowAlways = true;
             // 
-            // toolAutorName
+            // toolAuthorName
             // 
-            this.toolAutorName.AutomaticDelay = 0;
-            this.toolAutorName.AutoPopDelay = 5000;
-            this.toolAutorName.InitialDelay = 0;
-            this.toolAutorName.IsBalloon = true;
-            this.toolAutorName.ReshowDelay = 0;
-            this.toolAutorName.ShowAlways = true;
+            this.toolAuthorName.AutomaticDelay = 0;
+            this.toolAuthorName.AutoPopDelay = 5000;
+            this.toolAuthorName.InitialDelay = 0;
+            this.toolAuthorName.IsBalloon = true;
+            this.toolAuthorName.ReshowDelay = 0;
+            this.toolAuthorName.ShowAlways = true;
             // 
-            // toolAutorEmail
+            // toolAuthorEmail
             // 
-            this.toolAutorEmail.AutomaticDelay = 0;
-            this.toolAutorEmail.AutoPopDelay = 5000;
-            this.toolAutorEmail.InitialDelay = 0;
-            this.toolAutorEmail.IsBalloon = true;
-            this.toolAutorEmail.ReshowDelay = 0;
-            this.toolAutorEmail.ShowAlways = true;
+            this.toolAuthorEmail.AutomaticDelay = 0;
+            this.toolAuthorEmail.AutoPopDelay = 5000;
+            this.toolAuthorEmail.InitialDelay = 0;
+            this.toolAuthorEmail.IsBalloon = true;
+            this.toolAuthorEmail.ReshowDelay = 0;
+            this.toolAuthorEmail.ShowAlways = true;
             // 
             // toolDescription
             // 
@@ -617,8 +617,8 @@ namespace BuilderWizard
         private System.Windows.Forms.TextBox textGlossaryName;
         private System.Windows.Forms.Label label11;
         private System.Windows.Forms.ToolTip toolGlossName;
-        private System.Windows.Forms.ToolTip toolAutorName;
-        private System.Windows.Forms.ToolTip toolAutorEmail;
+        private System.Windows.Forms.ToolTip toolAuthorName;
+        private System.Windows.Forms.ToolTip toolAuthorEmail;
         private System.Windows.Forms.ToolTip toolDescription;
         private System.Windows.Forms.ToolTip toolCopyright;
         private System.Windows.Forms.ToolTip toolSourceLang;
