@@ -194,7 +194,7 @@ namespace BuildProject
         {
             // Filter pairs follow the WinForms format "description|pattern", for example "Glossary
             // Projects (*.gpr)|*.gpr".
-            m_strOpenFileFilter = "Glossary Projects (*" + s_strProjectExtension.ToLowerInvariant() + ")|*" + s_strProjectExtension.ToLowerInvariant();
+            m_strOpenFileFilter = s_strProjectFilesDescription + " (*" + s_strProjectExtension.ToLowerInvariant() + ")|*" + s_strProjectExtension.ToLowerInvariant();
 
             foreach (var keyvalue in m_slGeneratorByIdentifier)
             {

@@ -491,7 +491,7 @@ namespace BuilderWizard
         public bool BrowseSaveProject()
         {
             // An empty control path makes the dialog start in the current project file's folder.
-            string path = BrowseSave("Glossary Projects", ".gpr", "", openedProject.m_strFilePath);
+            string path = BrowseSave(GlossaryProject.s_strProjectFilesDescription, GlossaryProject.s_strProjectExtension, "", openedProject.m_strFilePath);
             if (path.Length == 0) return false;
 
             openedProject.m_strFilePath = path;

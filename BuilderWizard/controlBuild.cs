@@ -234,7 +234,7 @@ namespace BuilderWizard
         }
         private void buttonBrowseOutput_Click(object sender, EventArgs e)
         {
-            string strFileName = MainDialog.BrowseSave("Valrolio Glossaries", ".bgl", textOutputFile.Text, _mainDlg.openedProject.m_strFilePath);
+            string strFileName = MainDialog.BrowseSave(BuildProject.GlossaryProject.s_strGlossaryFilesDescription, BuildProject.GlossaryProject.s_strGlossaryExtension, textOutputFile.Text, _mainDlg.openedProject.m_strFilePath);
             if (strFileName.Length > 0)
             {
                 textOutputFile.Text = strFileName;
