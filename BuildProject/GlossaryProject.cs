@@ -130,9 +130,7 @@ namespace BuildProject
                                 try
                                 {
                                     // this class CAN implement IGlossaryTermsGenerator
-                                    object oInstance = Activator.CreateInstance(tType);
-
-                                    IGlossaryTermsGenerator gtgGenerator = oInstance as IGlossaryTermsGenerator;
+                                    IGlossaryTermsGenerator gtgGenerator = Activator.CreateInstance(tType) as IGlossaryTermsGenerator;
                                     // The operation mode is set before IsEnabled is asked, so a
                                     // generator can enable itself depending on the mode.
                                     gtgGenerator.OperationMode = m_omOperationMode;

@@ -631,12 +631,10 @@ namespace BuildProject
 				{
 					if (xnChildNode.Name == s_strBabNamespacePrefix + s_strFieldName)
 					{
-						Type t = typeof(T);
-						ConstructorInfo [] vci = t.GetConstructors();
+						ConstructorInfo [] vci = typeof(T).GetConstructors();
 						// The first public constructor is invoked with no arguments. T must
 						// therefore expose a parameterless constructor first.
-						object objResult = vci[0].Invoke(null);
-						T npfLogicField = objResult as T;
+						T npfLogicField = vci[0].Invoke(null) as T;
 
 						npfLogicField.ReadFromXML(xnChildNode);
 
